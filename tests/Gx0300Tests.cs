@@ -4,6 +4,7 @@ using System.IO;
 using GeneXus.Application;
 using GeneXus.Data.NTier;
 using GeneXus.Programs;
+using GeneXus.Utils;
 using Microsoft.Data.Sqlite;
 using Xunit;
 
@@ -62,7 +63,7 @@ namespace PlanCapacitacion.Tests
 			DataStoreProvider provider = new DataStoreProvider(context, new gx0300__default(), new Object[][] {
 				new Object[] { descrip, tit, codLine, imp, id, fun, cor }, new Object[] { count } });
 			Object[] constraints = { titulo, descripcion, importe, codLinea, "", "", 0m, (short)0, corLiq, funId, hliId };
-			Object[] parms = { corLiq, funId, hliId, titulo.TrimEnd() + "%", descripcion.TrimEnd() + "%", importe, codLinea, from, to, from, to };
+			Object[] parms = { corLiq, funId, hliId, StringUtil.RTrim(titulo) + "%", StringUtil.RTrim(descripcion) + "%", importe, codLinea, from, to, from, to };
 			provider.dynParam(0, constraints);
 			provider.execute(0, parms);
 			List<string> rows = new List<string>();
