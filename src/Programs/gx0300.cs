@@ -289,7 +289,7 @@ namespace GeneXus.Programs {
 			if ( String.IsNullOrEmpty(StringUtil.RTrim( StringUtil.Trim( AV16SDT_Datos_Conexion.gxTpr_Servidor))) )
 			{
 				new leegenteini(context ).execute( "servidor", out  AV14valor, out  AV13retN) ;
-				if ( (short)(AV13retN) == 0 )
+				if ( AV13retN == 0 )
 				{
 					AV16SDT_Datos_Conexion.gxTpr_Servidor = StringUtil.StringReplace( AV14valor, ":", ",");
 					new leegenteini(context ).execute( "usuario", out  AV14valor, out  AV13retN) ;
