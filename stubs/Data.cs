@@ -5,7 +5,6 @@ using System.Data.Common;
 using System.IO;
 using System.Text;
 using GeneXus.Application;
-using GeneXus.Data;
 using Microsoft.Data.Sqlite;
 
 namespace GeneXus.Data

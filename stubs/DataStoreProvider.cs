@@ -3,7 +3,6 @@
 using System;
 using System.Text.RegularExpressions;
 using GeneXus.Application;
-using GeneXus.Data;
 using Microsoft.Data.Sqlite;
 
 namespace GeneXus.Data.NTier
